@@ -30,6 +30,6 @@ public class StartSceneObject : MonoBehaviour {
 		// Holds the start screen one second before loading Game.
 		yield return new WaitForSeconds(1f);
 
-		StartSceneManager.LoadScene("Game");
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Game");
 	}
 }
