@@ -27,7 +27,8 @@ public class Player
 
 	public bool quit { get { return Engine.quitRequested; } }
 
-	static void FreshStatics(Assembly assembly)
+	// Zeroes the static fields, then runs each static initialiser again (through its code: Invoke would not rerun it).
+	static unsafe void FreshStatics(Assembly assembly)
 	{
 		foreach (Type type in assembly.GetTypes())
 		{
@@ -39,7 +40,7 @@ public class Player
 					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
 			}
 			if (type.TypeInitializer != null)
-				type.TypeInitializer.Invoke(null, null);
+				((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
 		}
 	}
 
