@@ -383,8 +383,8 @@ public class UIManager : MonoBehaviour {
         else
         {
         	permissionWindow.SetActive(true);
-              OpenWindowSet(16);
               PreviousOpenWindowSave();
+              OpenWindowSet(16);
         }
 	}
 
