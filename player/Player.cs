@@ -162,7 +162,10 @@ public class Player
 	{
 		GameManager gameManager = Find<GameManager>();
 		if (gameManager == null)
-			return "start screen\n";
+		{
+			StartSceneObject start = Find<StartSceneObject>();
+			return "start screen, logo " + (start.logo[0].activeSelf ? 0 : start.logo[1].activeSelf ? 1 : -1) + "\n";
+		}
 		StringBuilder screen = new StringBuilder();
 		screen.Append("window " + Find<UIManager>().openWindow + "  score " + gameManager.scoreLabel[0].text + "  best " + gameManager.bestScoreLabel.text + "  stage " + gameManager.stageNum + "\n");
 		screen.Append("items");
