@@ -75,36 +75,31 @@ namespace UnityEngine
 			Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + "/" + Environment.UserName)));
 	}
 
-	// Kept in memory and, once UseFile has chosen a file, written to it at every change as
-	// "key<TAB>int|string<TAB>value" lines.
+	// Kept in memory and, once UseFile has chosen a file, written to it at every change as "key<TAB>value" lines.
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> _values = new Dictionary<string, object>();
+		static SortedDictionary<string, int> _values = new SortedDictionary<string, int>(StringComparer.Ordinal);
 		static string _file = null;
 
 		// Stand-in only: reads the prefs from path and writes them there from now on.
 		public static void UseFile(string path)
 		{
 			_file = path;
-			_values = new Dictionary<string, object>();
+			_values.Clear();
 			if (!File.Exists(path))
 				return;
 			foreach (string line in File.ReadAllLines(path))
 			{
-				string[] parts = line.Split('\t', 3);
-				if (parts.Length < 3)
-					continue;
-				if (parts[1] == "int")
-					_values[parts[0]] = int.Parse(parts[2], CultureInfo.InvariantCulture);
-				else
-					_values[parts[0]] = parts[2];
+				string[] parts = line.Split('\t');
+				if (parts.Length == 2)
+					_values[parts[0]] = int.Parse(parts[1], CultureInfo.InvariantCulture);
 			}
 		}
 
 		public static int GetInt(string key, int defaultValue = 0)
 		{
-			object value;
-			return _values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
+			int value;
+			return _values.TryGetValue(key, out value) ? value : defaultValue;
 		}
 
 		public static void SetInt(string key, int value)
@@ -113,41 +108,13 @@ namespace UnityEngine
 			Save();
 		}
 
-		public static string GetString(string key, string defaultValue = "")
-		{
-			object value;
-			return _values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
-		}
-
-		public static void SetString(string key, string value)
-		{
-			_values[key] = value;
-			Save();
-		}
-
-		public static bool HasKey(string key) { return _values.ContainsKey(key); }
-
-		public static void DeleteKey(string key)
-		{
-			_values.Remove(key);
-			Save();
-		}
-
 		public static void Save()
 		{
 			if (_file == null)
 				return;
-			List<string> keys = new List<string>(_values.Keys);
-			keys.Sort(StringComparer.Ordinal);
 			List<string> lines = new List<string>();
-			foreach (string key in keys)
-			{
-				object value = _values[key];
-				if (value is int)
-					lines.Add(key + "\tint\t" + ((int)value).ToString(CultureInfo.InvariantCulture));
-				else
-					lines.Add(key + "\tstring\t" + value);
-			}
+			foreach (KeyValuePair<string, int> pair in _values)
+				lines.Add(pair.Key + "\t" + pair.Value.ToString(CultureInfo.InvariantCulture));
 			File.WriteAllLines(_file, lines);
 		}
 	}
