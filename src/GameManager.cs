@@ -1898,7 +1898,7 @@ public class GameManager : MonoBehaviour
 	{
 		if (stageClearCheck)
 		{
-			nextButton.SetActive(true);
+			nextButton.SetActive(stageNum < 300);
 			clearLabel[0].SetActive(true);
 			clearLabel[1].SetActive(false);
 			// The stored value is kept as 123 + stage + 1 and only ever raised, so replaying an

@@ -172,7 +172,7 @@ public class StageTests : PlayerTest
 		{
 			Play(stages[s][0], stages[s][1..]);
 			Assert.Equal(12, UI.openWindow);
-			Assert.True(Game.nextButton.activeSelf);
+			Assert.Equal(stages[s][0] < 300, Game.nextButton.activeSelf);
 			output.GetStringBuilder().Clear();
 			Run("tap GameCenterControl.ShowAchievement");
 			Assert.Contains("ACHIEVEMENT_ID_" + (s + 1) + ": 100%", Printed());
