@@ -7,6 +7,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public class Player
 {
@@ -127,7 +128,7 @@ public class Player
 		Input.SetTouchCount(0);
 	}
 
-	// What a button wired to that public method does.
+	// What a button wired to that public method does, or a press of the Button held in that field.
 	void Tap(string target, string argument)
 	{
 		int dot = target.LastIndexOf('.');
@@ -154,6 +155,12 @@ public class Player
 			}
 			return;
 		}
+		FieldInfo field = type.GetField(target.Substring(dot + 1));
+		if (argument == null && field != null && field.GetValue(component) is Button button)
+		{
+			button.onClick.Invoke();
+			return;
+		}
 		Console.WriteLine("nothing to tap: " + target);
 	}
 
@@ -166,8 +173,9 @@ public class Player
 			StartSceneObject start = Find<StartSceneObject>();
 			return "start screen, logo " + (start.logo[0].activeSelf ? 0 : start.logo[1].activeSelf ? 1 : -1) + "\n";
 		}
+		UIManager uiManager = Find<UIManager>();
 		StringBuilder screen = new StringBuilder();
-		screen.Append("window " + Find<UIManager>().openWindow + "  score " + gameManager.scoreLabel[0].text + "  best " + gameManager.bestScoreLabel.text + "  stage " + gameManager.stageNum + "\n");
+		screen.Append("window " + uiManager.openWindow + "  score " + gameManager.scoreLabel[0].text + "  best " + gameManager.bestScoreLabel.text + "  stage " + gameManager.stageNum + "\n");
 		screen.Append("items");
 		for (int i = 0; i < 4; i++)
 			screen.Append(" " + gameManager.itemCountLabel[i].text);
@@ -193,6 +201,10 @@ public class Player
 			}
 			screen.Append("\n");
 		}
+		screen.Append("theme " + gameManager.backSpriteRenderer[0].sprite.name + "  sound " + (uiManager.soundSource[0].mute ? "off" : "on") + "  texts");
+		foreach (Text text in Find<LanguageManager>().gameText)
+			screen.Append(" " + text.text);
+		screen.Append("\n");
 		return screen.ToString();
 	}
 
@@ -219,5 +231,7 @@ public class Player
 		while ((line = input.ReadLine()) != null && player.Run(line))
 		{
 		}
+		// However the app ends, it goes to the background first, as on a phone.
+		Engine.ApplicationPause(true);
 	}
 }

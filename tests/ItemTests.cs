@@ -212,8 +212,7 @@ public class ItemTests : PlayerTest
 		int[] counts = { 5, 10, 10, 15 };
 		for (int i = 0; i < 8; i++)
 		{
-			UI.shopButton.onClick.Invoke();
-			Run("tap InAppPurchaser.BuyProductID tencube_iap_0" + (i + 1));
+			Run("tap UIManager.shopButton", "tap InAppPurchaser.BuyProductID tencube_iap_0" + (i + 1));
 			counts[i / 2] += added[i];
 			Assert.Equal("items " + string.Join(" ", counts), Items());
 			Assert.False(Game.shopWindowMask.activeSelf);
