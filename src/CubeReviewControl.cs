@@ -30,9 +30,8 @@ public class CubeReviewControl : MonoBehaviour
     {
         for (int i = 0; i < cubeSprite.Length; i++)
         {
-            // Scaling a Color by 0.86 scales all four channels, alpha included, so a channel of
-            // 1.0 becomes 0.86.
-            cubeSprite[i].color = _gameManager.cubeColor[i + (colorNum * 4)] * 0.86f;
+            // The colour channels are scaled by 0.86 and alpha is kept, so the preview is darker, not see-through.
+            cubeSprite[i].color = _gameManager.cubeColor[i + (colorNum * 4)] * new Color(0.86f, 0.86f, 0.86f);
         }
     }
 }

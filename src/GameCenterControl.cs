@@ -5,7 +5,7 @@ public class GameCenterControl : MonoBehaviour
     private int highScore;
     string leader_board_id = "LEADERBOARD_ID";
 
-    public void LogIn()
+    public void LogIn(System.Action signedIn = null)
     {
         // Authentication is only requested when the user is not already signed in.
         if (!Social.localUser.authenticated)
@@ -14,18 +14,25 @@ public class GameCenterControl : MonoBehaviour
             (bool success) =>
             {
                 Debug.Log(" - Social:SingIn= " + success);
+                if (success && signedIn != null)
+                {
+                    signedIn();
+                }
             });
         }
     }
 
     public void LeaderBoardOpen()
     {
-        LogIn();
-        // Authenticate reports its result through a callback, so this check reads the sign-in
-        // state at the time of the call.
+        // Authenticate reports its result through a callback, so a user not yet signed in sees
+        // the leaderboard once the sign-in succeeds.
         if (Social.localUser.authenticated)
         {
             Social.ShowLeaderboardUI();
+        }
+        else
+        {
+            LogIn(Social.ShowLeaderboardUI);
         }
     }
 
@@ -37,10 +44,13 @@ public class GameCenterControl : MonoBehaviour
 
     public void ShowAchievement()
     {
-        LogIn();
         if (Social.localUser.authenticated)
         {
             Social.ShowAchievementsUI();
+        }
+        else
+        {
+            LogIn(Social.ShowAchievementsUI);
         }
     }
 
@@ -49,19 +59,19 @@ public class GameCenterControl : MonoBehaviour
         // Thresholds are tested from highest down, so each call reports at most one achievement.
         if(score >= 1000)
         {
-            AchievementCheck(5);
+            AchievementCheck(200);
         }
         else if(score >= 500)
         {
-            AchievementCheck(4);
+            AchievementCheck(100);
         }
         else if(score >= 200)
         {
-            AchievementCheck(3);
+            AchievementCheck(50);
         }
         else if(score >= 100)
         {
-            AchievementCheck(2);
+            AchievementCheck(10);
         }
         else if(score >= 50)
         {

@@ -207,7 +207,7 @@ public class GameManager : MonoBehaviour
 
 		colorMask.color = colorMask_g.Evaluate(gradientValue);
 
-		joysticGradientValue = gradientValue - 9.96f;
+		joysticGradientValue = gradientValue - 0.96f;
 
 		if (joysticGradientValue > 0f)
 		{

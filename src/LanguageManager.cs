@@ -126,6 +126,10 @@ public class LanguageManager : MonoBehaviour
         {
             LanguageSet(7);
         }
+        else if(Application.systemLanguage.ToString() == "Korean")
+        {
+            LanguageSet(9);
+        }
         else
         {
             LanguageSet(0);

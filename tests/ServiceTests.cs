@@ -187,6 +187,9 @@ public class ServiceTests : PlayerTest
 		string shown = Fresh("tap GameCenterControl.ShowAchievement");
 		Assert.Contains("ACHIEVEMENT_ID_1: 100%", shown);
 		Assert.Contains("ACHIEVEMENT_ID_2: 100%", shown);
+		shown = Fresh("tap GooglePlayManager.EndelssAchievementSet 1000", "tap GameCenterControl.ShowAchievement");
+		Assert.Contains("ACHIEVEMENT_ID_5: 100%", shown);
+		Assert.Equal(3, Count(shown, "Social: achievement "));
 	}
 
 	[Fact]
