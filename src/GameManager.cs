@@ -279,16 +279,16 @@ public class GameManager : MonoBehaviour
 	{
 		for (int i = 0; i < gridTransform.Length; i++)
 		{
-			GameObject gameObject = Instantiate(cubePrefab);
-			gameObject.name = "Cube_" + i.ToString();
-			gameObject.transform.SetParent(gridTransform[i]);
-			gameObject.transform.localPosition = Vector2.zero;
-			_gridControl[i]._cubeControl = gameObject.GetComponent<CubeControl>();
+			GameObject cube = Instantiate(cubePrefab);
+			cube.name = "Cube_" + i.ToString();
+			cube.transform.SetParent(gridTransform[i]);
+			cube.transform.localPosition = Vector2.zero;
+			_gridControl[i]._cubeControl = cube.GetComponent<CubeControl>();
 			_gridControl[i]._cubeControl.cubeNum = i;
 			_gridControl[i]._cubeControl.SpriteSet();
-			gameObject.SetActive(false);
-			cubePool.Add(gameObject);
-			_gridControl[i].cube = gameObject;
+			cube.SetActive(false);
+			cubePool.Add(cube);
+			_gridControl[i].cube = cube;
 		}
 	}
 
@@ -296,16 +296,16 @@ public class GameManager : MonoBehaviour
 	{
 		for (int i = 0;i < gridTransform.Length;i++)
 		{
-			GameObject gameObject = Instantiate(cubeReviewPrefab);
-			gameObject.name = "CubeReview_" + i.ToString();
-			gameObject.transform.SetParent(gridTransform[i]);
-			gameObject.transform.localPosition = Vector2.zero;
-			_gridControl[i]._cubeReviewControl = gameObject.GetComponent<CubeReviewControl>();
+			GameObject cubeReview = Instantiate(cubeReviewPrefab);
+			cubeReview.name = "CubeReview_" + i.ToString();
+			cubeReview.transform.SetParent(gridTransform[i]);
+			cubeReview.transform.localPosition = Vector2.zero;
+			_gridControl[i]._cubeReviewControl = cubeReview.GetComponent<CubeReviewControl>();
 			_gridControl[i]._cubeReviewControl.cubeNum = i;
 			_gridControl[i]._cubeReviewControl.SpriteSet();
-			_gridControl[i].cubeReview = gameObject;
-			cubeReviewPool.Add(gameObject);
-			gameObject.SetActive(false);
+			_gridControl[i].cubeReview = cubeReview;
+			cubeReviewPool.Add(cubeReview);
+			cubeReview.SetActive(false);
 		}
 	}
 
@@ -313,12 +313,12 @@ public class GameManager : MonoBehaviour
 	{
 		for (int i = 0; i < gridTransform.Length; i++)
 		{
-			GameObject gameObject = Instantiate(hammerReviewPrefab);
-			gameObject.name = "hammerReview_" + i.ToString();
-			gameObject.transform.SetParent(gridTransform[i]);
-			gameObject.transform.localPosition = Vector2.zero;
-			hammerReviewPool.Add(gameObject);
-			gameObject.SetActive(false);
+			GameObject hammerReview = Instantiate(hammerReviewPrefab);
+			hammerReview.name = "hammerReview_" + i.ToString();
+			hammerReview.transform.SetParent(gridTransform[i]);
+			hammerReview.transform.localPosition = Vector2.zero;
+			hammerReviewPool.Add(hammerReview);
+			hammerReview.SetActive(false);
 		}
 	}
 
@@ -330,16 +330,16 @@ public class GameManager : MonoBehaviour
 	{
 		for (int i = 0; i < gridTransform.Length; i++)
 		{
-			GameObject gameObject = Instantiate(stageCubePrefab);
-			gameObject.name = "stageCube_" + i.ToString();
-			gameObject.transform.SetParent(gridTransform[i]);
-			gameObject.transform.localPosition = Vector2.zero;
-			stageCubePool.Add(gameObject);
-			gameObject.SetActive(false);
-			stageCubeSpriteRenderer[i] = gameObject.GetComponentInChildren<SpriteRenderer>();
+			GameObject stageCube = Instantiate(stageCubePrefab);
+			stageCube.name = "stageCube_" + i.ToString();
+			stageCube.transform.SetParent(gridTransform[i]);
+			stageCube.transform.localPosition = Vector2.zero;
+			stageCubePool.Add(stageCube);
+			stageCube.SetActive(false);
+			stageCubeSpriteRenderer[i] = stageCube.GetComponentInChildren<SpriteRenderer>();
 			// Each stage cube is drawn four sorting layers above the one before it.
 			stageCubeSpriteRenderer[i].sortingOrder = i * 4;
-			_gridControl[i].stageCube = gameObject;
+			_gridControl[i].stageCube = stageCube;
 		}
 	}
 
@@ -349,13 +349,13 @@ public class GameManager : MonoBehaviour
 	{
 		for (int i = 0;i < gridTransform.Length;i++)
 		{
-			GameObject gameObject = Instantiate(guideReviewPrefab);
-			gameObject.name = "guideReview_" + i.ToString();
-			gameObject.transform.SetParent(gridTransform[i]);
-			gameObject.transform.localPosition = Vector2.zero;
-			_gridControl[i].guideReview = gameObject;
-			_gridControl[i].guideReviewSpriteRenderer = gameObject.GetComponentInChildren<SpriteRenderer>();
-			gameObject.SetActive(false);
+			GameObject guideReview = Instantiate(guideReviewPrefab);
+			guideReview.name = "guideReview_" + i.ToString();
+			guideReview.transform.SetParent(gridTransform[i]);
+			guideReview.transform.localPosition = Vector2.zero;
+			_gridControl[i].guideReview = guideReview;
+			_gridControl[i].guideReviewSpriteRenderer = guideReview.GetComponentInChildren<SpriteRenderer>();
+			guideReview.SetActive(false);
 		}
 	}
 
@@ -363,11 +363,11 @@ public class GameManager : MonoBehaviour
 	{
 		for (int i = 0; i < gridTransform.Length; i++)
 		{
-			GameObject gameObject = Instantiate(gridCheckerPrefab);
-			gameObject.transform.SetParent(gridTransform[i]);
-			gameObject.transform.localPosition = Vector2.zero;
-			gameObject.GetComponent<GridChecker>()._gridControl = _gridControl[i];
-			gameObject.SetActive(true);
+			GameObject gridChecker = Instantiate(gridCheckerPrefab);
+			gridChecker.transform.SetParent(gridTransform[i]);
+			gridChecker.transform.localPosition = Vector2.zero;
+			gridChecker.GetComponent<GridChecker>()._gridControl = _gridControl[i];
+			gridChecker.SetActive(true);
 		}
 	}
 
@@ -379,12 +379,12 @@ public class GameManager : MonoBehaviour
 		// Pool of 100 explosion effects, created once at start-up.
 		for (int i = 0;i < 100;i++)
 		{
-			GameObject gameObject = Instantiate(explodeEffectPrefab);
-			gameObject.name = "ExplodeEffect_" + i.ToString();
-			gameObject.SetActive(false);
-			gameObject.transform.SetParent(objectBox);
-			explodeEffectPool.Add(gameObject);
-			explodeEffectManagerPool.Add(gameObject.GetComponent<EffectManager>());
+			GameObject explodeEffect = Instantiate(explodeEffectPrefab);
+			explodeEffect.name = "ExplodeEffect_" + i.ToString();
+			explodeEffect.SetActive(false);
+			explodeEffect.transform.SetParent(objectBox);
+			explodeEffectPool.Add(explodeEffect);
+			explodeEffectManagerPool.Add(explodeEffect.GetComponent<EffectManager>());
 		}
 	}
 
