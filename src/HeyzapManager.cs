@@ -92,14 +92,14 @@ public class HeyzapManager : MonoBehaviour
         };
         HZIncentivizedAd.SetDisplayListener(listener);
 
-        HZInterstitialAd.AdDisplayListener listener2 = delegate (string adState, string adTag)
+        HZInterstitialAd.AdDisplayListener interstitialListener = delegate (string adState, string adTag)
         {
             if (adState.Equals("show"))
             {
                 CallbackShow();
             }
         };
-        HZInterstitialAd.SetDisplayListener(listener2);
+        HZInterstitialAd.SetDisplayListener(interstitialListener);
         BannerOn();
     }
 
