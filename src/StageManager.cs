@@ -7,7 +7,7 @@ public class StageManager : MonoBehaviour {
 
 	public GameManager _gameManager;
 
-	private string log;
+	private string cellValue;
 	private List<Dictionary<string, object>> data;
 
 	public Button[] stageStartButton;
@@ -204,9 +204,9 @@ public class StageManager : MonoBehaviour {
 		for(int i = 0; i < _gameManager._gridControl.Length; i++)
 		{
 			// Grid cells read from row 7 onward of column STAGE<num>; "1" places a cube.
-			log = data[i + 7]["STAGE" + num.ToString()].ToString();
+			cellValue = data[i + 7]["STAGE" + num.ToString()].ToString();
 
-			if(log == "1")
+			if(cellValue == "1")
 			{
 				GameManager.stageCubePool[i].SetActive(true);
 				_gameManager._gridControl[i].cubeOn = true;
@@ -217,13 +217,13 @@ public class StageManager : MonoBehaviour {
 
 		for(int i = 0; i < 6; i++)
 		{
-			log = data[i]["STAGE" + num.ToString()].ToString();
+			cellValue = data[i]["STAGE" + num.ToString()].ToString();
 
 			// Rows 3 to 5 map to joystick layout elements 0 to 2; "-1" removes that joystick and
 			// collapses its width.
 			if(i > 2)
 			{
-				if(log == "-1")
+				if(cellValue == "-1")
 				{
 					_gameManager.JoystickRemove(i);
 					joystickLayoutElement[i - 3].preferredWidth = 0f;
@@ -233,18 +233,18 @@ public class StageManager : MonoBehaviour {
 					joystickLayoutElement[i - 3].preferredWidth = 10000f;
 				}
 			}
-			// Passing log as an argument keeps each coroutine's value, since the field is
+			// Passing cellValue as an argument keeps each coroutine's value, since the field is
 			// overwritten next pass.
-			StartCoroutine(MakeBlockCoroutine(i, log));
+			StartCoroutine(MakeBlockCoroutine(i, cellValue));
 		}
 	}
 
 	private WaitForSeconds makeBlockDelay = new WaitForSeconds(0.01f);
-	private IEnumerator MakeBlockCoroutine(int i, string log)
+	private IEnumerator MakeBlockCoroutine(int i, string cellValue)
 	{
 		yield return makeBlockDelay;
 
-		_gameManager.StageBLockMake(i, int.Parse(log));
+		_gameManager.StageBLockMake(i, int.Parse(cellValue));
 	}
 
 	public UnityEngine.UI.LayoutElement[] joystickLayoutElement;
